@@ -11,8 +11,7 @@ public class CAAdmobNative : AdNetwork
 	private string image1;
 	private string image2;
 	/// <summary>
-	/// No load handlers are attached here, and requestAd is empty, so the state is changed only by
-	/// the handlers below.
+	/// No load handlers are attached here: requestAd attaches them to each AdLoader it builds.
 	/// </summary>
 	public override IEnumerator initialize(string gameObjectName, string uniqueDeviceID, bool userConsent)
 	{
@@ -32,6 +31,11 @@ public class CAAdmobNative : AdNetwork
 
     public override void requestAd(PlaceholderName placeholder = PlaceholderName.None)
     {
+        AdLoader adLoader = new AdLoader.Builder(adIDs["adUnitID"]).ForCustomNativeAd(TemplateId).Build();
+        adLoader.OnCustomNativeTemplateAdLoaded += this.HandleCustomNativeAdLoaded;
+        adLoader.OnAdFailedToLoad += this.HandleNativeAdFailedToLoad;
+        adLoader.LoadAd(CAAdmob.Instance.createAdRequest());
+        this.isAdLoaded = RequestState.Requested;
     }
 
     public override bool showAd()

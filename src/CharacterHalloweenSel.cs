@@ -80,13 +80,13 @@ public class CharacterHalloweenSel : MonoBehaviour, IGSSInAppPurchases
         }
 
 
-        ConsoliAds.onRewardedVideoAdShownEvent += AddCoinsForWatchVideo;
+        ObveRia.onRewardedVideoAdShownEvent += AddCoinsForWatchVideo;
 
     }
 
     void OnDisable()
     {
-        ConsoliAds.onRewardedVideoAdShownEvent -= AddCoinsForWatchVideo;
+        ObveRia.onRewardedVideoAdShownEvent -= AddCoinsForWatchVideo;
     }
 
     void SetButtonInteractAbles(bool val)

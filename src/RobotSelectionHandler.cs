@@ -107,11 +107,11 @@ public class RobotSelectionHandler : MonoBehaviour,IGSSInAppPurchases
 			}
 			// Subscribed on enable and removed on disable, so reopening never stacks handlers and
 			// ads shown while the screen is closed credit nothing here.
-			ConsoliAds.onRewardedVideoAdShownEvent += AddCoinsForWatchVideo;
+			ObveRia.onRewardedVideoAdShownEvent += AddCoinsForWatchVideo;
 	}
 	void OnDisable()
 	{
-		ConsoliAds.onRewardedVideoAdShownEvent -= AddCoinsForWatchVideo;
+		ObveRia.onRewardedVideoAdShownEvent -= AddCoinsForWatchVideo;
 	}
 	void SetButtonInteractAbles(bool val)
 	{
@@ -221,7 +221,7 @@ for (int i = 0; i < robotSprites.Length; i++) {
 		SoundManager_Script._instance.buttonClickSound();
 		string id = unlockAllLRobots;
 		Debug.Log("Going to Purchase "+id);
-		PELDERIXInAppPurchases.PurchaseItem(id,this);
+		GSSInAppPurchases.PurchaseItem(id,this);
 	}
 
 	public void PurchaseSuccessful(string id)
