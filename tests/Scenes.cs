@@ -89,3 +89,52 @@ public static class Scenes
 		return child;
 	}
 }
+
+public static class GameplayScene
+{
+	/// <summary>
+	/// The gameplay scene on the saved level: two levels, each a LevelModel with its player and
+	/// what it shows on landing, the gameplay buttons and the level-complete screen.
+	/// </summary>
+	public static Gameplay_Script_Handler Load(int savedLevel)
+	{
+		Scenes.SoundManager();
+		PlayerPrefs.SetInt(MyGameConstants.currentLevelPref, savedLevel);
+		MyGameConstants.HalloweenMode = false;
+		GameObject gameObject = new GameObject("GamePlay");
+		gameObject.SetActive(false);
+		Gameplay_Script_Handler gameplay = gameObject.AddComponent<Gameplay_Script_Handler>();
+		gameplay.totalLevels = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			gameplay.totalLevels[i] = new GameObject("Level" + i);
+			LevelModel level = gameplay.totalLevels[i].AddComponent<LevelModel>();
+			level.player = new GameObject("Player" + i).AddComponent<PlayerModel>();
+			level.onGroundObject = new GameObject("OnGround" + i);
+			level.onGroundObject.SetActive(false);
+		}
+		gameplay.game_play_buttons = new GameObject[] { new GameObject("Fire"), new GameObject("Jump") };
+		gameplay.levelCompleteScreen = new GameObject("LevelComplete");
+		gameplay.levelCompleteScreen.SetActive(false);
+		gameObject.SetActive(true);
+		return gameplay;
+	}
+
+	public static PlayerModel Player(this Gameplay_Script_Handler gameplay)
+	{
+		return gameplay.totalLevels[gameplay.selectedLevel_Prefs].GetComponent<LevelModel>().player;
+	}
+
+	public static bool Won(this Gameplay_Script_Handler gameplay)
+	{
+		AudioSource levelSound = SoundManager_Script._instance.transform.GetChild(3).GetComponent<AudioSource>();
+		return gameplay.levelCompleteScreen.activeSelf && levelSound.isPlaying && levelSound.clip == SoundManager_Script._instance.levelComplete;
+	}
+
+	public static Collider Touching(string tag)
+	{
+		GameObject gameObject = new GameObject(tag);
+		gameObject.tag = tag;
+		return gameObject.AddComponent<Collider>();
+	}
+}
