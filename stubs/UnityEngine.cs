@@ -53,7 +53,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine coroutine in coroutines.ToArray())
 			{
-				if (!coroutine.done && coroutine.startFrame < frame && coroutine.Ready())
+				if (!coroutine.done && coroutine.resumedFrame < frame && coroutine.Ready())
 				{
 					coroutine.MoveNext();
 				}
@@ -366,7 +366,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal bool done;
-		internal int startFrame = Engine.frame;
+		internal int resumedFrame;
 		private IEnumerator routine;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -389,11 +389,20 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>A coroutine waiting on this one resumes as soon as it ends.</summary>
 		internal void MoveNext()
 		{
+			resumedFrame = Engine.frame;
 			if (!routine.MoveNext())
 			{
 				done = true;
+				foreach (Coroutine waiting in Engine.coroutines.ToArray())
+				{
+					if (!waiting.done && waiting.routine.Current == this)
+					{
+						waiting.MoveNext();
+					}
+				}
 			}
 			else if (routine.Current is WaitForSeconds wait)
 			{

@@ -10,11 +10,7 @@ using Xunit;
 /// </summary>
 public class CharacterSelectionTests : TestBase
 {
-	public static TheoryData<Type, string, string, string> Screens = new TheoryData<Type, string, string, string>
-	{
-		{ typeof(RobotSelectionHandler), "robot", "characterPrefs", "robot" },
-		{ typeof(CharacterHalloweenSel), "halloween", "characterPrefsHalloween", "robothalloween" },
-	};
+	public static TheoryData<Type> Screens = new TheoryData<Type> { typeof(RobotSelectionHandler), typeof(CharacterHalloweenSel) };
 
 	/// <summary>The scene loads with the screen hidden by its Awake; the menu then opens it.</summary>
 	private static dynamic Open(Type type)
@@ -25,13 +21,14 @@ public class CharacterSelectionTests : TestBase
 		return screen;
 	}
 
-	private static string RobotKey(int index, string keys)
+	/// <summary>The screen's saved key: the Halloween screen has its own.</summary>
+	private static string Key(Type type, string key)
 	{
-		return keys == "robot" ? "robot" + index : "robot" + index + "halloween";
+		return type == typeof(CharacterHalloweenSel) ? key + (key.StartsWith("robot") ? "halloween" : "Halloween") : key;
 	}
 
 	[Theory, MemberData(nameof(Screens))]
-	public void FirstVisitTutorialEndsWithBuyYesOk(Type type, string keys, string characterKey, string previousKey)
+	public void FirstVisitTutorialEndsWithBuyYesOk(Type type)
 	{
 		dynamic screen = Open(type);
 
@@ -53,13 +50,13 @@ public class CharacterSelectionTests : TestBase
 		Assert.False(((GameObject)screen.FreeOfCost).activeSelf);
 		Assert.True(((GameObject)screen.rightArrow).GetComponent<Button>().interactable);
 		Assert.True(((GameObject)screen.selectButton).activeSelf);
-		Assert.Equal(0, PlayerPrefs.GetInt(RobotKey(1, keys)));
+		Assert.Equal(0, PlayerPrefs.GetInt(Key(type, "robot1")));
 	}
 
 	[Theory, MemberData(nameof(Screens))]
-	public void BuyingTakesCoinsOnlyWhenEnough(Type type, string keys, string characterKey, string previousKey)
+	public void BuyingTakesCoinsOnlyWhenEnough(Type type)
 	{
-		PlayerPrefs.SetInt(type == typeof(RobotSelectionHandler) ? "RobotSelectionFirstTime" : "RobotSelectionFirstTimeHalloween", 1);
+		PlayerPrefs.SetInt(Key(type, "RobotSelectionFirstTime"), 1);
 		PlayerPrefs.SetInt("XP", 400);
 		dynamic screen = Open(type);
 		Assert.False(((GameObject)screen.leftArrow).activeSelf);
@@ -68,7 +65,7 @@ public class CharacterSelectionTests : TestBase
 		Assert.True(((GameObject)screen.leftArrow).activeSelf);
 		screen.BuyClicked();
 		screen.YesClicked();
-		Assert.Equal(1, PlayerPrefs.GetInt(RobotKey(1, keys)));
+		Assert.Equal(1, PlayerPrefs.GetInt(Key(type, "robot1")));
 		Assert.Equal(0, PlayerPrefs.GetInt("XP"));
 		Assert.Equal("0", ((Text)screen.totalCoinsText).text);
 		Assert.True(((GameObject)screen.purchaseSuccessfulDialogue).activeSelf);
@@ -78,7 +75,7 @@ public class CharacterSelectionTests : TestBase
 		screen.BuyClicked();
 		screen.YesClicked();
 		Assert.True(((GameObject)screen.notEnoughCoinsDialogue).activeSelf);
-		Assert.Equal(0, PlayerPrefs.GetInt(RobotKey(2, keys)));
+		Assert.Equal(0, PlayerPrefs.GetInt(Key(type, "robot2")));
 
 		for (int i = 0; i < 3; i++)
 		{
@@ -90,9 +87,9 @@ public class CharacterSelectionTests : TestBase
 	}
 
 	[Theory, MemberData(nameof(Screens))]
-	public void SelectSavesAndLoadsGameplayAndBackShowsMenu(Type type, string keys, string characterKey, string previousKey)
+	public void SelectSavesAndLoadsGameplayAndBackShowsMenu(Type type)
 	{
-		PlayerPrefs.SetInt(RobotKey(1, keys), 1);
+		PlayerPrefs.SetInt(Key(type, "robot1"), 1);
 		dynamic screen = Open(type);
 		screen.OkButtonClicked(false);
 		screen.BackClicked();
@@ -103,8 +100,8 @@ public class CharacterSelectionTests : TestBase
 		screen.ArrowClicked(false);
 		screen.SelectClicked();
 
-		Assert.Equal(1, PlayerPrefs.GetInt(characterKey));
-		Assert.Equal(1, PlayerPrefs.GetInt(previousKey));
+		Assert.Equal(1, PlayerPrefs.GetInt(Key(type, "characterPrefs")));
+		Assert.Equal(1, PlayerPrefs.GetInt(Key(type, "robot")));
 		Assert.Equal(type == typeof(CharacterHalloweenSel), MyGameConstants.HalloweenMode);
 		Assert.True(type == typeof(RobotSelectionHandler) ? MyGameConstants.PlayLevel : MyGameConstants.PlayLevelHalloween);
 		Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
@@ -112,7 +109,7 @@ public class CharacterSelectionTests : TestBase
 	}
 
 	[Theory, MemberData(nameof(Screens))]
-	public void CoinBandPicksTheCharacter(Type type, string keys, string characterKey, string previousKey)
+	public void CoinBandPicksTheCharacter(Type type)
 	{
 		PlayerPrefs.SetInt("XP", 3500);
 		dynamic screen = Open(type);
@@ -124,22 +121,22 @@ public class CharacterSelectionTests : TestBase
 	}
 
 	[Theory, MemberData(nameof(Screens))]
-	public void UnlockAllIsUnpaidUntilTheStoreSaysSuccessful(Type type, string keys, string characterKey, string previousKey)
+	public void UnlockAllIsUnpaidUntilTheStoreSaysSuccessful(Type type)
 	{
 		dynamic screen = Open(type);
 
 		screen.unlockAllButtonClicked();
 		Assert.Contains("not paid", Log);
-		Assert.Equal(0, PlayerPrefs.GetInt(RobotKey(1, keys)));
+		Assert.Equal(0, PlayerPrefs.GetInt(Key(type, "robot1")));
 		Assert.True(((GameObject)screen.unloackAllButton).activeSelf);
 
 		screen.PurchaseSuccessful("another.product");
-		Assert.Equal(0, PlayerPrefs.GetInt(RobotKey(1, keys)));
+		Assert.Equal(0, PlayerPrefs.GetInt(Key(type, "robot1")));
 
 		screen.PurchaseSuccessful((string)type.GetField("unlockAllLRobots", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen));
 		for (int i = 1; i <= 5; i++)
 		{
-			Assert.Equal(1, PlayerPrefs.GetInt(RobotKey(i, keys)));
+			Assert.Equal(1, PlayerPrefs.GetInt(Key(type, "robot" + i)));
 		}
 		Assert.False(((GameObject)screen.unloackAllButton).activeSelf);
 		InAppsPreferencesHandler store = InAppsPreferencesHandler.InappsInstance;
@@ -148,7 +145,7 @@ public class CharacterSelectionTests : TestBase
 	}
 
 	[Theory, MemberData(nameof(Screens))]
-	public void RewardedVideoPaysAnOpenScreenOnly(Type type, string keys, string characterKey, string previousKey)
+	public void RewardedVideoPaysAnOpenScreenOnly(Type type)
 	{
 		GameObject ads = new GameObject("ObveRia");
 		ObveRia obveRia = ads.AddComponent<ObveRia>();
