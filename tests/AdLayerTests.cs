@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using GoogleMobileAds.Api;
 using SimpleJSON;
 using UnityEngine;
@@ -159,7 +158,7 @@ public class AdLayerTests : TestBase
 		Assert.Equal(json, new StreamReader(new GZipStream(new MemoryStream(compressed), CompressionMode.Decompress)).ReadToEnd());
 		Assert.Equal(json, CAAdnetworkUtils.UnZip(" " + System.Convert.ToBase64String(compressed.Skip(8).ToArray()) + "\n"));
 
-		Assert.Equal("caf?", CAAdnetworkUtils.DecodeFrom64(System.Convert.ToBase64String(Encoding.UTF8.GetBytes("caf\u00e9")).Replace("w6k=", "6Q==")));
+		Assert.Equal("caf?", CAAdnetworkUtils.DecodeFrom64(System.Convert.ToBase64String(new byte[] { 0x63, 0x61, 0x66, 0xE9 })));
 	}
 
 	[Fact]
@@ -167,7 +166,7 @@ public class AdLayerTests : TestBase
 	{
 		ArrayList result = CAAdnetworkUtils.getIntegratedAdNetworksList(new List<int> { 0, 6, 6, 14, 3 });
 
-		Assert.Equal(new List<int> { 6, 14 }, (List<int>)result[1 - 1]);
+		Assert.Equal(new List<int> { 6, 14 }, (List<int>)result[0]);
 		JSONClass found = (JSONClass)result[1];
 		Assert.Equal(4, found["appAdnetwork"].Count);
 		for (int i = 0; i < 4; i++)

@@ -25,7 +25,7 @@ public abstract class TestBase : IDisposable
 		Console.SetOut(log);
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Console.SetOut(console);
 	}
