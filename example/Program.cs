@@ -95,6 +95,58 @@ public static class Program
 		adsObject.AddComponent<NetworkLayer>().serverURLs = new[] { "", "", "", adServerUrl };
 		adsObject.SetActive(true);
 
+		MainMenuScene.SoundManager();
+		MainMenuScene.MenusAndStore();
+
+		GameObject screenObject = new GameObject("CharacterSelection");
+		screenObject.SetActive(false);
+		screen = screenObject.AddComponent<RobotSelectionHandler>();
+		screen.stamina = MainMenuScene.Widget("Stamina", screenObject).GetComponent<Image>();
+		screen.health = MainMenuScene.Widget("Health", screenObject).GetComponent<Image>();
+		screen.energy = MainMenuScene.Widget("Energy", screenObject).GetComponent<Image>();
+		screen.power = MainMenuScene.Widget("Power", screenObject).GetComponent<Image>();
+		screen.cost = MainMenuScene.Widget("Cost", screenObject).GetComponent<Text>();
+		screen.totalCoinsText = MainMenuScene.Widget("Coins", screenObject).GetComponent<Text>();
+		screen.ConfirmationText = MainMenuScene.Widget("ConfirmationText", screenObject).GetComponent<Text>();
+		screen.PurchaseText = MainMenuScene.Widget("PurchaseText", screenObject).GetComponent<Text>();
+		screen.staminaDetails = new float[] { 0.5f, 0.6f, 0.7f, 0.7f, 0.8f, 0.9f };
+		screen.healthDetails = new float[] { 0.5f, 0.5f, 0.6f, 0.8f, 0.8f, 1f };
+		screen.energyDetails = new float[] { 0.4f, 0.6f, 0.6f, 0.7f, 0.9f, 0.9f };
+		screen.powerDetails = new float[] { 0.3f, 0.5f, 0.6f, 0.7f, 0.8f, 1f };
+		screen.costDetails = new int[] { 0, 400, 2200, 3100, 5000, 6200 };
+		screen.selectButton = MainMenuScene.Widget("Select", screenObject);
+		screen.buyButton = MainMenuScene.Widget("Buy", screenObject);
+		screen.unloackAllButton = MainMenuScene.Widget("UnlockAll", screenObject);
+		screen.rightArrow = MainMenuScene.Widget("RightArrow", screenObject);
+		screen.leftArrow = MainMenuScene.Widget("LeftArrow", screenObject);
+		screen.backButton = MainMenuScene.Widget("Back", screenObject);
+		screen.yesButton = MainMenuScene.Widget("Yes", screenObject);
+		screen.noButton = MainMenuScene.Widget("No", screenObject);
+		screen.okButton = MainMenuScene.Widget("Ok", screenObject);
+		screen.watchVideoButton = MainMenuScene.Widget("WatchVideo", screenObject);
+		screen.selectedImage = MainMenuScene.Widget("Selected", screenObject);
+		screen.confirmationDialogue = MainMenuScene.Widget("ConfirmationDialogue", screenObject, false);
+		screen.purchaseSuccessfulDialogue = MainMenuScene.Widget("PurchaseSuccessfulDialogue", screenObject, false);
+		screen.notEnoughCoinsDialogue = MainMenuScene.Widget("NotEnoughCoinsDialogue", screenObject, false);
+		screen.FreeOfCost = MainMenuScene.Widget("FreeOfCost", screenObject, false);
+		screen.BuySprite = new Sprite { name = "the buy sprite" };
+		screen.UnlockSprite = new Sprite { name = "the free unlock sprite" };
+		screen.robotSprites = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			screen.robotSprites[i] = MainMenuScene.Widget("Character" + i, screenObject);
+		}
+		screenObject.SetActive(true);
+		return ads;
+	}
+}
+
+/// <summary>The main menu scene's sound, menus and store, which the tests load too.</summary>
+public static class MainMenuScene
+{
+	/// <summary>Five audio children in the order the script plays them, and two sliders.</summary>
+	public static SoundManager_Script SoundManager()
+	{
 		GameObject soundObject = new GameObject("SoundManager");
 		soundObject.SetActive(false);
 		for (int i = 0; i < 5; i++)
@@ -105,8 +157,13 @@ public static class Program
 		sound.volumeSilder = new GameObject("EffectsSlider").AddComponent<Slider>();
 		sound.musicSilder = new GameObject("MusicSlider").AddComponent<Slider>();
 		sound.buttonClick = new AudioClip { name = "click" };
+		sound.levelComplete = new AudioClip { name = "complete" };
 		soundObject.SetActive(true);
+		return sound;
+	}
 
+	public static void MenusAndStore()
+	{
 		GameObject menu = new GameObject("Menus");
 		menu.SetActive(false);
 		menu.AddComponent<Menus_Script_Handler>().main_menu_screen = new GameObject("MainMenuScreen");
@@ -117,50 +174,10 @@ public static class Program
 		inApps.unlockAllCharactersButton = new GameObject("UnlockAllCharacters");
 		inApps.unlockAllCharactersHalloweenButton = new GameObject("UnlockAllScaryCharacters");
 		store.SetActive(true);
-
-		GameObject screenObject = new GameObject("CharacterSelection");
-		screenObject.SetActive(false);
-		screen = screenObject.AddComponent<RobotSelectionHandler>();
-		screen.stamina = Widget("Stamina", screenObject).GetComponent<Image>();
-		screen.health = Widget("Health", screenObject).GetComponent<Image>();
-		screen.energy = Widget("Energy", screenObject).GetComponent<Image>();
-		screen.power = Widget("Power", screenObject).GetComponent<Image>();
-		screen.cost = Widget("Cost", screenObject).GetComponent<Text>();
-		screen.totalCoinsText = Widget("Coins", screenObject).GetComponent<Text>();
-		screen.ConfirmationText = Widget("ConfirmationText", screenObject).GetComponent<Text>();
-		screen.PurchaseText = Widget("PurchaseText", screenObject).GetComponent<Text>();
-		screen.staminaDetails = new float[] { 0.5f, 0.6f, 0.7f, 0.7f, 0.8f, 0.9f };
-		screen.healthDetails = new float[] { 0.5f, 0.5f, 0.6f, 0.8f, 0.8f, 1f };
-		screen.energyDetails = new float[] { 0.4f, 0.6f, 0.6f, 0.7f, 0.9f, 0.9f };
-		screen.powerDetails = new float[] { 0.3f, 0.5f, 0.6f, 0.7f, 0.8f, 1f };
-		screen.costDetails = new int[] { 0, 400, 2200, 3100, 5000, 6200 };
-		screen.selectButton = Widget("Select", screenObject);
-		screen.buyButton = Widget("Buy", screenObject);
-		screen.unloackAllButton = Widget("UnlockAll", screenObject);
-		screen.rightArrow = Widget("RightArrow", screenObject);
-		screen.leftArrow = Widget("LeftArrow", screenObject);
-		screen.backButton = Widget("Back", screenObject);
-		screen.yesButton = Widget("Yes", screenObject);
-		screen.noButton = Widget("No", screenObject);
-		screen.okButton = Widget("Ok", screenObject);
-		screen.watchVideoButton = Widget("WatchVideo", screenObject);
-		screen.selectedImage = Widget("Selected", screenObject);
-		screen.confirmationDialogue = Widget("ConfirmationDialogue", screenObject, false);
-		screen.purchaseSuccessfulDialogue = Widget("PurchaseSuccessfulDialogue", screenObject, false);
-		screen.notEnoughCoinsDialogue = Widget("NotEnoughCoinsDialogue", screenObject, false);
-		screen.FreeOfCost = Widget("FreeOfCost", screenObject, false);
-		screen.BuySprite = new Sprite { name = "the buy sprite" };
-		screen.UnlockSprite = new Sprite { name = "the free unlock sprite" };
-		screen.robotSprites = new GameObject[6];
-		for (int i = 0; i < 6; i++)
-		{
-			screen.robotSprites[i] = Widget("Character" + i, screenObject);
-		}
-		screenObject.SetActive(true);
-		return ads;
 	}
 
-	private static GameObject Widget(string name, GameObject parent, bool active = true)
+	/// <summary>A screen's child with what its widgets use: image, text, button, animation.</summary>
+	public static GameObject Widget(string name, GameObject parent, bool active = true)
 	{
 		GameObject widget = new GameObject(name);
 		widget.AddComponent<Image>();

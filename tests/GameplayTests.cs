@@ -178,7 +178,7 @@ public class GameplayTests : TestBase
 	[Fact]
 	public void SoundSettingsAreSavedAndEachSoundPlaysOnItsChild()
 	{
-		SoundManager_Script first = Scenes.SoundManager();
+		SoundManager_Script first = MainMenuScene.SoundManager();
 		AudioSource[] sources = new AudioSource[5];
 		for (int i = 0; i < 5; i++)
 		{
@@ -206,7 +206,7 @@ public class GameplayTests : TestBase
 		first.gp_Sound_Stop();
 		Assert.False(sources[0].isPlaying);
 
-		SoundManager_Script second = Scenes.SoundManager();
+		SoundManager_Script second = MainMenuScene.SoundManager();
 		Assert.Same(second, SoundManager_Script._instance);
 		Assert.Equal(0.3f, second.volumeSilder.value);
 		Assert.False(first.gameObject.activeInHierarchy);

@@ -7,40 +7,14 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	public static SoundManager_Script SoundManager()
-	{
-		GameObject gameObject = new GameObject("SoundManager");
-		gameObject.SetActive(false);
-		for (int i = 0; i < 5; i++)
-		{
-			new GameObject("Audio" + i).AddComponent<AudioSource>().transform.SetParent(gameObject.transform);
-		}
-		SoundManager_Script sound = gameObject.AddComponent<SoundManager_Script>();
-		sound.volumeSilder = new GameObject("FxSlider").AddComponent<Slider>();
-		sound.musicSilder = new GameObject("MusicSlider").AddComponent<Slider>();
-		sound.buttonClick = new AudioClip { name = "click" };
-		sound.levelComplete = new AudioClip { name = "complete" };
-		gameObject.SetActive(true);
-		return sound;
-	}
-
 	/// <summary>
-	/// The main menu with its store, and a character screen whose fields hold children of it:
+	/// The main menu's sound, menus and store, and a character screen whose fields hold children of it:
 	/// six characters, costs 0, 400, 2200, 3100, 5000, 6200, dialogues hidden.
 	/// </summary>
 	public static T CharacterScreen<T>() where T : MonoBehaviour, new()
 	{
-		SoundManager();
-		GameObject menu = new GameObject("Menus");
-		menu.SetActive(false);
-		menu.AddComponent<Menus_Script_Handler>().main_menu_screen = new GameObject("MainMenuScreen");
-		menu.SetActive(true);
-		GameObject store = new GameObject("Store");
-		store.SetActive(false);
-		InAppsPreferencesHandler inApps = store.AddComponent<InAppsPreferencesHandler>();
-		inApps.unlockAllCharactersButton = new GameObject("StoreUnlockAll");
-		inApps.unlockAllCharactersHalloweenButton = new GameObject("StoreUnlockAllHalloween");
-		store.SetActive(true);
+		MainMenuScene.SoundManager();
+		MainMenuScene.MenusAndStore();
 
 		GameObject gameObject = new GameObject(typeof(T).Name);
 		gameObject.SetActive(false);
@@ -49,13 +23,13 @@ public static class Scenes
 		{
 			if (field.FieldType == typeof(GameObject))
 			{
-				GameObject child = Child(gameObject, field.Name);
+				GameObject child = MainMenuScene.Widget(field.Name, gameObject);
 				child.SetActive(!field.Name.Contains("Dialogue") && field.Name != "FreeOfCost");
 				field.SetValue(screen, child);
 			}
 			else if (field.FieldType == typeof(Image) || field.FieldType == typeof(Text))
 			{
-				GameObject child = Child(gameObject, field.Name);
+				GameObject child = MainMenuScene.Widget(field.Name, gameObject);
 				field.SetValue(screen, field.FieldType == typeof(Image) ? (object)child.GetComponent<Image>() : child.GetComponent<Text>());
 			}
 			else if (field.FieldType == typeof(Sprite))
@@ -70,23 +44,12 @@ public static class Scenes
 		GameObject[] characters = new GameObject[6];
 		for (int i = 0; i < characters.Length; i++)
 		{
-			characters[i] = Child(gameObject, "Character" + i);
+			characters[i] = MainMenuScene.Widget("Character" + i, gameObject);
 		}
 		typeof(T).GetField("robotSprites").SetValue(screen, characters);
 		typeof(T).GetField("costDetails").SetValue(screen, new int[] { 0, 400, 2200, 3100, 5000, 6200 });
 		gameObject.SetActive(true);
 		return screen;
-	}
-
-	private static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.AddComponent<Image>();
-		child.AddComponent<Text>();
-		child.AddComponent<Button>();
-		child.AddComponent<Animation>();
-		child.transform.SetParent(parent.transform);
-		return child;
 	}
 }
 
@@ -98,7 +61,7 @@ public static class GameplayScene
 	/// </summary>
 	public static Gameplay_Script_Handler Load(int savedLevel)
 	{
-		Scenes.SoundManager();
+		MainMenuScene.SoundManager();
 		PlayerPrefs.SetInt(MyGameConstants.currentLevelPref, savedLevel);
 		MyGameConstants.HalloweenMode = false;
 		GameObject gameObject = new GameObject("GamePlay");
