@@ -34,6 +34,7 @@ public class CharacterSelectionTests : TestBase
 
 		Assert.True(((GameObject)screen.robotSprites[0]).activeSelf);
 		Assert.Equal("0", ((Text)screen.cost).text);
+		Assert.Equal(0.1f, ((Image)screen.stamina).fillAmount);
 		Assert.Same(screen.UnlockSprite, ((GameObject)screen.buyButton).GetComponent<Image>().sprite);
 		Assert.True(((GameObject)screen.FreeOfCost).activeSelf);
 		Assert.False(((GameObject)screen.rightArrow).GetComponent<Button>().interactable);
