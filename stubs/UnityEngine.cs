@@ -281,8 +281,6 @@ namespace UnityEngine
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
-		public int childCount { get { return children.Count; } }
-
 		public Transform GetChild(int index)
 		{
 			return children[index];
@@ -304,7 +302,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
