@@ -70,7 +70,7 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed;
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-		protected void Load(string adUnitId, Action loadedEvent)
+		protected void Load(string adUnitId)
 		{
 			Engine.nextFrame.Add(() =>
 			{
@@ -84,11 +84,11 @@ namespace GoogleMobileAds.Api
 					return;
 				}
 				loaded = true;
-				loadedEvent();
+				Loaded();
 			});
 		}
 
-		protected void Loaded()
+		protected virtual void Loaded()
 		{
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
@@ -153,7 +153,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Load(adUnitId, Loaded);
+			Load(adUnitId);
 		}
 
 		public void Destroy()
@@ -174,7 +174,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Load(adUnitId, Loaded);
+			Load(adUnitId);
 		}
 
 		/// <summary>For the host: someone watches the loaded ad to its end.</summary>
@@ -203,7 +203,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			Load(adUnitId, Loaded);
+			Load(adUnitId);
 		}
 
 		/// <summary>For the host: someone watches the loaded video to its end and is rewarded.</summary>
@@ -245,7 +245,12 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Load(adUnitId, () => OnCustomNativeTemplateAdLoaded?.Invoke(this, new CustomNativeEventArgs { nativeAd = new CustomNativeTemplateAd() }));
+			Load(adUnitId);
+		}
+
+		protected override void Loaded()
+		{
+			OnCustomNativeTemplateAdLoaded?.Invoke(this, new CustomNativeEventArgs { nativeAd = new CustomNativeTemplateAd() });
 		}
 
 		public class Builder

@@ -200,9 +200,9 @@ namespace UnityEngine
 					child.gameObject.Disable();
 				}
 			}
+			Engine.coroutines.ForEach(c => { if (c.owner.gameObject == this) c.done = true; });
 			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
 			{
-				Engine.coroutines.ForEach(c => { if (c.owner == behaviour) c.done = true; });
 				behaviour.CallMethod("OnDisable");
 			}
 		}
