@@ -42,7 +42,7 @@ public class PickupScript : MonoBehaviour {
 		 else if (other.CompareTag("Player") && gameObject.CompareTag("EnergyDrink"))
 		{
 			gameObject.GetComponent<MapMarker>().hide();
-			Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.hitPoints += 5;
+			Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.hitPoints = Mathf.Min(Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.hitPoints + 5, Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.maximumHitPoints);
 			HealthTextUI.fillAmount = Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.hitPoints / Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.maximumHitPoints;
 			SoundManager.GetComponent<AudioSource>().Play();
 

@@ -24,8 +24,8 @@ public class RTBNetworkManager
         ObveRia.Instance.StartCoroutine(getAdNetworksListFromAPI(requestedAdType, sceneIndex, sceneID));
     }
     /// <summary>
-    /// Returns null when no NetworkLayer exists in the scene; the caller reads isDone on the result
-    /// without checking for null.
+    /// Returns null when no NetworkLayer exists in the scene; the caller then reports the request as
+    /// failed.
     /// </summary>
     private WWW NetworkCall(int url, string strJson)
     {
@@ -50,6 +50,11 @@ public class RTBNetworkManager
         string compressedJson = CAAdnetworkUtils.CompressJson(jsonDetail.ToString());
 
         WWW strResponse = NetworkCall(3, compressedJson);
+        if (strResponse == null)
+        {
+            RTBManager.Instance.onRequestFailed(requestedAdType, sceneIndex);
+            yield break;
+        }
         // The timer counts frame time, so the 3 second timeout follows Time.deltaTime. For
         // example, at 30 fps it ends after about 91 frames.
         float timer = 0f;
@@ -79,6 +84,7 @@ public class RTBNetworkManager
             //get the Status and session token
 
             string response = getResponseString(strResponse);
+            strResponse.Dispose();
             JSONNode jsonResponse = SimpleJSON.JSONNode.Parse(response);
 
             // Success needs a "message" that contains "completed"; any other reply, including a

@@ -76,11 +76,11 @@ public class SoundManager_Script : MonoBehaviour
     }
     public void gp_Sound_Stop()
     {
-        transform.GetChild(0).GetComponent<AudioSource>().Stop();
+        transform.GetChild(0).GetComponent<AudioSource>().Pause();
     }
     public void gp_Sound_Resume()
     {
-        transform.GetChild(0).GetComponent<AudioSource>().Play();
+        transform.GetChild(0).GetComponent<AudioSource>().UnPause();
     }
     public void buttonClickSound()
     {

@@ -429,6 +429,14 @@ namespace UnityEngine
 		public static float time { get { return (float)Engine.clock; } }
 	}
 
+	public static class Mathf
+	{
+		public static float Min(float a, float b)
+		{
+			return Math.Min(a, b);
+		}
+	}
+
 	public static class Debug
 	{
 		public static void Log(object message)
@@ -541,6 +549,16 @@ namespace UnityEngine
 		public void Stop()
 		{
 			isPlaying = false;
+		}
+
+		public void Pause()
+		{
+			isPlaying = false;
+		}
+
+		public void UnPause()
+		{
+			isPlaying = true;
 		}
 	}
 

@@ -78,11 +78,14 @@ public class BiddingTests : TestBase
 	[InlineData("no completed", false, "{\"message\":\"invalid package\"}")]
 	[InlineData("bad gzip", true, "bm90IGd6aXA=")]
 	[InlineData("slow", false, null)]
+	[InlineData("no network layer", false, null)]
 	public void FailedFetchesAreReportedAndRetried(string failure, bool gzip, string reply)
 	{
 		AdServer closed = new AdServer(new int[0], new int[0]);
 		closed.Dispose();
 		Scene(failure == "nothing listens" ? closed.Url : server.Url);
+		GameObject layer = UnityEngine.Object.FindObjectOfType<NetworkLayer>().gameObject;
+		layer.SetActive(failure != "no network layer");
 		server.Gzip = gzip;
 		server.Reply = reply;
 		server.DelayMilliseconds = failure == "slow" ? 1500 : 0;
@@ -91,6 +94,7 @@ public class BiddingTests : TestBase
 
 		Assert.Contains("onGetRTBFail: INTERSTITIAL 0", Log);
 		Assert.Equal(RequestState.Failed, State(AdFormat.INTERSTITIAL));
+		layer.SetActive(true);
 		RTBManager.Instance.fetchAdNetworkFromAPI(0, AdFormat.INTERSTITIAL);
 		Assert.Equal(RequestState.Requested, State(AdFormat.INTERSTITIAL));
 	}
