@@ -84,19 +84,17 @@ public class BiddingTests : TestBase
 		AdServer closed = new AdServer(new int[0], new int[0]);
 		closed.Dispose();
 		Scene(failure == "nothing listens" ? closed.Url : server.Url);
-		GameObject layer = UnityEngine.Object.FindObjectOfType<NetworkLayer>().gameObject;
-		layer.SetActive(failure != "no network layer");
+		UnityEngine.Object.FindObjectOfType<NetworkLayer>().gameObject.SetActive(failure != "no network layer");
 		server.Gzip = gzip;
 		server.Reply = reply;
 		server.DelayMilliseconds = failure == "slow" ? 1500 : 0;
 
-		Fetch(AdFormat.INTERSTITIAL, failure == "slow" ? 0.5f : 0.02f);
-
-		Assert.Contains("onGetRTBFail: INTERSTITIAL 0", Log);
-		Assert.Equal(RequestState.Failed, State(AdFormat.INTERSTITIAL));
-		layer.SetActive(true);
-		RTBManager.Instance.fetchAdNetworkFromAPI(0, AdFormat.INTERSTITIAL);
-		Assert.Equal(RequestState.Requested, State(AdFormat.INTERSTITIAL));
+		for (int fetches = 1; fetches <= 2; fetches++)
+		{
+			Fetch(AdFormat.INTERSTITIAL, failure == "slow" ? 0.5f : 0.02f);
+			Assert.Equal(fetches, Count(Log, "onGetRTBFail: INTERSTITIAL 0"));
+			Assert.Equal(RequestState.Failed, State(AdFormat.INTERSTITIAL));
+		}
 	}
 
 	[Fact]
