@@ -10,8 +10,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 to 20 and 22: ObveRia's start, the four AdMob adapters, counters, compression, the
-/// integrated networks list and the advertising ID.
+/// ObveRia's start, the four AdMob adapters, counters, compression, the integrated networks list
+/// and the advertising ID.
 /// </summary>
 public class AdLayerTests : TestBase
 {

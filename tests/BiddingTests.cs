@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 21: the bidding fetch through NetworkLayer and real HTTP against the ad-server stand-in.
+/// The bidding fetch through NetworkLayer and real HTTP against the ad-server stand-in.
 /// </summary>
 public class BiddingTests : TestBase
 {

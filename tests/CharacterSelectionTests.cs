@@ -5,8 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 4 and 12: both character screens (the Halloween one on its own keys), unlock-all
-/// through the store, the rewarded video's coins, and cash.
+/// Both character screens (the Halloween one on its own keys), unlock-all through the store, the
+/// rewarded video's coins, and cash.
 /// </summary>
 public class CharacterSelectionTests : TestBase
 {

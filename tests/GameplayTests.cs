@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 5 to 11: pickups, the helicopter and bomb cutscenes, landing characters, the landing
-/// trigger, sound and the splash.
+/// Pickups, the helicopter and bomb cutscenes, landing characters, the landing trigger, sound and
+/// the splash.
 /// </summary>
 public class GameplayTests : TestBase
 {
