@@ -32,7 +32,7 @@ public class RTBNetworkManager
         NetworkLayer networkObj = UnityEngine.Object.FindObjectOfType<NetworkLayer>();
         if (networkObj != null)
         {
-            return networkObj.syncWithServer((int)url, strJson);
+            return networkObj.syncWithServer(url, strJson);
         }
         return null;
     }
