@@ -136,8 +136,7 @@ public class RobotSelectionHandler : MonoBehaviour,IGSSInAppPurchases
 
 	public void SetTotalCoins()
 	{
-		int coins = PlayerPrefs.GetInt (MyGameConstants.XP);
-		totalCoins = coins;
+		totalCoins = PlayerPrefs.GetInt (MyGameConstants.XP);
 		totalCoinsText.text = totalCoins.ToString();
 	}
 
@@ -294,31 +293,31 @@ for (int i = 0; i < robotSprites.Length; i++) {
 	{
 		
 		
-		int num = 0;
+		int clickTimes = 0;
 		
-		// Steps right once per band reached. For example, 3500 coins gives num 2 and lands on
-		// character 2. Each step plays a click and redraws.
+		// Steps right once per band reached. For example, 3500 coins gives clickTimes 2 and lands
+		// on character 2. Each step plays a click and redraws.
 		if (totalCoins >= 2200 && totalCoins < 3100) {
-			num=1;
+			clickTimes=1;
 			
 		}
 		else if (totalCoins >= 3100 && totalCoins < 5000) {
-			num=2;
+			clickTimes=2;
 		} 
 		else if (totalCoins >= 5000 && totalCoins < 6200) {
-			num=3;
+			clickTimes=3;
 		} 
 		else if (totalCoins >= 6200 && totalCoins < 7400) {
-			num=4;
+			clickTimes=4;
 		}
 		else if (totalCoins >= 7400) {
-			num=5;
+			clickTimes=5;
 		}
 
 		else {
-			num=0;
+			clickTimes=0;
 		}
-		for (int i = 0 ; i < num; i++) {
+		for (int i = 0 ; i < clickTimes; i++) {
 			ArrowClicked(false);
 		}
 		
