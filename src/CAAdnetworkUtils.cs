@@ -264,9 +264,9 @@ public class CAAdnetworkUtils
 	/// below. CompressJson output keeps its header and is not in that form. Surrounding whitespace
 	/// is trimmed before decoding.
 	/// </summary>
-	public static string UnZip(string value1)
+	public static string UnZip(string compressedText)
 	{
-		byte[] bytArray = Convert.FromBase64String(value1.Trim());
+		byte[] bytArray = Convert.FromBase64String(compressedText.Trim());
 		
 		String result = string.Empty;
 		

@@ -28,7 +28,7 @@ public class PickupScript : MonoBehaviour {
 				// level through AllEnemiesKilled.
 				if (Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 1)
 				{
-					CheckHealthNpOtion();
+					CheckHealthNPotion();
 				}
 				// Deactivated last so the trigger cannot fire again.
 				gameObject.SetActive(false);
@@ -48,7 +48,7 @@ public class PickupScript : MonoBehaviour {
 
 			if (Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 1)
 			{
-				CheckHealthNpOtion();
+				CheckHealthNPotion();
 			}
 			gameObject.SetActive(false);
 		}
@@ -62,7 +62,7 @@ public class PickupScript : MonoBehaviour {
 		yield return new WaitForSeconds(3f);
 		WarningTextBox.SetActive (false);
 	}
-	public void CheckHealthNpOtion()
+	public void CheckHealthNPotion()
 	{
 		if (Gameplay_Script_Handler.gsh.totalLevels[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].GetComponent<LevelModel>().player.hitPoints >= 80)
 		{

@@ -55,23 +55,23 @@ public class SoundManager_Script : MonoBehaviour
         transform.GetChild(0).GetComponent<AudioSource>().volume = musicSilder.value;
         PlayerPrefs.SetFloat(MyGameConstants.musicVolume, musicSilder.value);
     }
-    public void set_AudioListinerVolume(float temp)
+    public void set_AudioListinerVolume(float volume)
     {
         
-        volumeSilder.value = temp;
+        volumeSilder.value = volume;
         transform.GetChild(2).GetComponent<AudioSource>().volume = volumeSilder.value;
         transform.GetChild(3).GetComponent<AudioSource>().volume = volumeSilder.value;
-        transform.GetChild(4).GetComponent<AudioSource>().volume = temp;
+        transform.GetChild(4).GetComponent<AudioSource>().volume = volume;
     }
-    public void set_AudioListinerMusic(float temp)
+    public void set_AudioListinerMusic(float volume)
     {
-        transform.GetChild(0).GetComponent<AudioSource>().volume = temp;
-        musicSilder.value = temp;
+        transform.GetChild(0).GetComponent<AudioSource>().volume = volume;
+        musicSilder.value = volume;
     }
-    public void playMusic_Sound(AudioClip temp)
+    public void playMusic_Sound(AudioClip clip)
     {
         // Assigning a clip and calling Play restarts from the start.
-        transform.GetChild(0).GetComponent<AudioSource>().clip = temp;
+        transform.GetChild(0).GetComponent<AudioSource>().clip = clip;
         transform.GetChild(0).GetComponent<AudioSource>().Play();
     }
     public void gp_Sound_Stop()
@@ -87,18 +87,18 @@ public class SoundManager_Script : MonoBehaviour
         transform.GetChild(2).GetComponent<AudioSource>().clip = buttonClick;
         transform.GetChild(2).GetComponent<AudioSource>().Play();
     }
-    public void levelFail_Or_CompleteSound(AudioClip temp)
+    public void levelFail_Or_CompleteSound(AudioClip clip)
     {
-        transform.GetChild(3).GetComponent<AudioSource>().clip = temp;
+        transform.GetChild(3).GetComponent<AudioSource>().clip = clip;
         transform.GetChild(3).GetComponent<AudioSource>().Play();
     }
     public void Stop_levelFail_Or_CompleteSound()
     {
         transform.GetChild(3).GetComponent<AudioSource>().Stop();
     }
-    public void PlayFX(AudioClip temp)
+    public void PlayFX(AudioClip clip)
     {
-        transform.GetChild(4).GetComponent<AudioSource>().clip = temp;
+        transform.GetChild(4).GetComponent<AudioSource>().clip = clip;
         transform.GetChild(4).GetComponent<AudioSource>().Play();
     }
     public void PlayFX_Death()
